@@ -32,8 +32,8 @@ void Start()
         if (Post.text == "YOU'RE DEAD!!!!!")
         {
             wumpusPannel.SetActive(true);
-            wumpusPannel.GetComponent<Image>().color = new Color(wumpusPannel.GetComponent<Image>().color.a+ 0.01f, wumpusPannel.GetComponent<Image>().color.r, wumpusPannel.GetComponent<Image>().color.b, wumpusPannel.GetComponent<Image>().color.g);
-            wumpusText.color = new Color(wumpusText.color.a + 0.01f, wumpusText.color.r, wumpusText.color.b, wumpusText.color.g);
+            wumpusPannel.GetComponent<Image>().color = new Color(wumpusPannel.GetComponent<Image>().color.r, wumpusPannel.GetComponent<Image>().color.g, wumpusPannel.GetComponent<Image>().color.b, wumpusPannel.GetComponent<Image>().color.a + 0.01f);
+            wumpusText.color = new Color(wumpusText.color.r, wumpusText.color.g, wumpusText.color.b, wumpusText.color.a + 0.01f);
             // Update keeps running after timeScale is 0, so the dead flag makes the death sound
             // play only once.
             if (Death != null && !Death.isPlaying && !dead)
@@ -51,9 +51,9 @@ void Start()
         GameObject WinScreen = GameObject.FindGameObjectWithTag("WinScreen");
         if ((bool)WinScreen)
         {
-             WinScreen.GetComponentInChildren<Image>().color = new Color(WinScreen.GetComponentInChildren<Image>().color.a + 0.01f, WinScreen.GetComponentInChildren<Image>().color.r, WinScreen.GetComponentInChildren<Image>().color.b, WinScreen.GetComponentInChildren<Image>().color.g);
+             WinScreen.GetComponentInChildren<Image>().color = new Color(WinScreen.GetComponentInChildren<Image>().color.r, WinScreen.GetComponentInChildren<Image>().color.g, WinScreen.GetComponentInChildren<Image>().color.b, WinScreen.GetComponentInChildren<Image>().color.a + 0.01f);
 
-            winText.color = new Color(winText.color.a + 0.01f, winText.color.r, winText.color.b, winText.color.g);
+            winText.color = new Color(winText.color.r, winText.color.g, winText.color.b, winText.color.a + 0.01f);
         }
     }
 

@@ -49,7 +49,7 @@ public class PlayerController : MonoBehaviour
         {
             this.transform.localScale = new Vector2(-1, 1);
         }
-        else if(Input.GetAxis("Horizontal") < 0.1f)
+        else if(Input.GetAxis("Horizontal") <= 0.1f)
         {
             this.transform.localScale = new Vector2(1, 1);
         }
