@@ -22,7 +22,6 @@ namespace UnityEngine
             var copy = new GameObject(original.name) { tag = original.tag };
             copy.transform.position = position;
             copy.transform.localRotation = rotation;
-            copy.transform.localScale = original.transform.localScale;
             foreach (var component in original.components.Skip(1)) copy.components.Add(component.CopyTo(copy));
             return copy;
         }
@@ -181,7 +180,7 @@ namespace UnityEngine
     // A box of this size around the object's position.
     public class Collider2D : Component
     {
-        public Vector2 size = new(1, 1);
+        public Vector2 size;
         public bool isTrigger;
     }
 
