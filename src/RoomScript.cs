@@ -38,7 +38,7 @@ public void Start()
             GameObject wumpus = GameObject.FindGameObjectWithTag("Enemy");
             // The wumpus is compared with the door's destination room, so an arrow hits the room
             // beyond the door it enters.
-            if (RoomScript.RoomNumber(wumpus.transform.position) == RoomScript.RoomNumber(teleportPoint.transform.position))
+            if (wumpus != null && RoomScript.RoomNumber(wumpus.transform.position) == RoomScript.RoomNumber(teleportPoint.transform.position))
             {
                 PlayerController.winScreen.SetActive(true);
                 // The game UI is hidden so the win screen shows alone.
