@@ -49,7 +49,7 @@ void Start()
         // FindGameObjectWithTag only finds active objects, so this fade runs only once the win
         // screen has been switched on.
         GameObject WinScreen = GameObject.FindGameObjectWithTag("WinScreen");
-        if ((bool)WinScreen)
+        if (WinScreen)
         {
              WinScreen.GetComponentInChildren<Image>().color = new Color(WinScreen.GetComponentInChildren<Image>().color.r, WinScreen.GetComponentInChildren<Image>().color.g, WinScreen.GetComponentInChildren<Image>().color.b, WinScreen.GetComponentInChildren<Image>().color.a + 0.01f);
 

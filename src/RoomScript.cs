@@ -20,7 +20,7 @@ public void Start()
     public static int RoomNumber(Vector2 pos)
     {
         // Columns add 1 and rows add 3, plus 5. For example, (27,8) gives 1 + 0 + 5 = 6.
-        return (int)Mathf.FloorToInt((pos.x - 5) / 20) + (int)Mathf.FloorToInt((pos.y - 5) / 20) * 3+5;
+        return Mathf.FloorToInt((pos.x - 5) / 20) + Mathf.FloorToInt((pos.y - 5) / 20) * 3+5;
     }
 
     public void OnTriggerEnter2D(Collider2D collision)
